@@ -183,7 +183,7 @@ public class EventChat : Singleton<EventChat>
     {
         Singleton<Data>.Instance.characterData.chatData.success = new ArrayList();
         Singleton<Data>.Instance.characterData.chatData.failed = new ArrayList();
-        // clear is indexed by GameController.Rank; ranks without a line in the file stay null,
+        // clear is indexed by Data.RankData; ranks without a line in the file stay null,
         // except index 0.
         Singleton<Data>.Instance.characterData.chatData.clear = new string[5];
         Singleton<Data>.Instance.characterData.chatData.gameover = new ArrayList();
@@ -226,31 +226,31 @@ public class EventChat : Singleton<EventChat>
                             {
                                 lines[i] = lines[i].Replace("[S]", string.Empty).Trim();
                                 CheckLength(lines[i], num);
-                                Singleton<Data>.Instance.characterData.chatData.clear[(int)GameController.Rank.S] = lines[i];
+                                Singleton<Data>.Instance.characterData.chatData.clear[(int)Data.RankData.S] = lines[i];
                             }
                             if (lines[i].Contains("[A]"))
                             {
                                 lines[i] = lines[i].Replace("[A]", string.Empty).Trim();
                                 CheckLength(lines[i], num);
-                                Singleton<Data>.Instance.characterData.chatData.clear[(int)GameController.Rank.A] = lines[i];
+                                Singleton<Data>.Instance.characterData.chatData.clear[(int)Data.RankData.A] = lines[i];
                             }
                             if (lines[i].Contains("[B]"))
                             {
                                 lines[i] = lines[i].Replace("[B]", string.Empty).Trim();
                                 CheckLength(lines[i], num);
-                                Singleton<Data>.Instance.characterData.chatData.clear[(int)GameController.Rank.B] = lines[i];
+                                Singleton<Data>.Instance.characterData.chatData.clear[(int)Data.RankData.B] = lines[i];
                             }
                             if (lines[i].Contains("[C]"))
                             {
                                 lines[i] = lines[i].Replace("[C]", string.Empty).Trim();
                                 CheckLength(lines[i], num);
-                                Singleton<Data>.Instance.characterData.chatData.clear[(int)GameController.Rank.C] = lines[i];
+                                Singleton<Data>.Instance.characterData.chatData.clear[(int)Data.RankData.C] = lines[i];
                             }
                             if (lines[i].Contains("[D]"))
                             {
                                 lines[i] = lines[i].Replace("[D]", string.Empty).Trim();
                                 CheckLength(lines[i], num);
-                                Singleton<Data>.Instance.characterData.chatData.clear[(int)GameController.Rank.D] = lines[i];
+                                Singleton<Data>.Instance.characterData.chatData.clear[(int)Data.RankData.D] = lines[i];
                             }
 
                             break;

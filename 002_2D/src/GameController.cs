@@ -49,7 +49,7 @@ public class GameController : Singleton<GameController> {
 	private GameObject 		eventPanel;
 	private Image[]			backgroundImage			= new Image[2];
 	private GameObject 		TimeOverEvent;
-	private	ActiveObject 	motokoBlack;
+	private	AnimationObject motokoBlack;
 	private GameObject 		motokoKey;
 	private GameObject 		motokoDialog;
 	private Animator 		charaAnim;
@@ -220,7 +220,7 @@ public class GameController : Singleton<GameController> {
 			endingAnim					= transform.FindChild ("scene/ending").GetComponent<Animator>();
 			tutorialDialog				= tutorialObject.GetComponent<DialogGraphic>();
 			eventPanel					= transform.FindChild ("scene/select/eventPanel").gameObject;
-			motokoBlack					= transform.FindChild ("scene/select/motoko").GetComponent<ActiveObject>();
+			motokoBlack					= transform.FindChild ("scene/select/motoko").GetComponent<AnimationObject>();
 			motokoAnimation				= transform.FindChild ("scene/select/motoko/Key").GetComponent<Animator>();
 			motokoKey					= transform.FindChild ("scene/select/motoko/Key").gameObject;
 			motokoDialog				= transform.FindChild ("scene/openMotokoDialog").gameObject;
@@ -1607,6 +1607,8 @@ public class GameController : Singleton<GameController> {
 	public void SetAlbum(Sprite sprite)
 	{
 		albumImage.sprite 		= sprite;
+		Singleton<StateController>.Instance.ChangeState(StateController.GameState.AlbumEnding);
+		nendAdBanner.Hide();
 	}
 
 	//ゲームオーバー表示
@@ -1664,6 +1666,7 @@ public class GameController : Singleton<GameController> {
 		comboObject					= transform.FindChild("scene/Ingame/headder/combo").gameObject;
 		comboScript					= comboObject.GetComponent<NumSprite>();
 		albumPicture 				= transform.FindChild ("scene/album").GetComponent<ShowAlbumPicture>();
+		albumImage 					= transform.FindChild ("scene/album/picture").GetComponent<Image>();
 		albumDialog1				= transform.FindChild ("scene/openAlbumDialog").gameObject;
 		albumDialog2				= transform.FindChild ("scene/openAlbumCharacterDialog2").gameObject;
 		characterImage[0]			= transform.FindChild("scene/Ingame/event/character/chara").GetComponent<Image>();

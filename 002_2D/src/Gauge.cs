@@ -64,7 +64,7 @@ public class Gauge : MonoBehaviour {
         }
     }
 
-    public void SetSize (int min, int max) {
+    public void SetSize (int min, float max) {
         slider.minValue = (float)min;
         slider.maxValue = (float)max;
     }

@@ -30,7 +30,7 @@ public class StateController : Singleton<StateController> {
     public GameObject selectDialog;
     public Animator AlbumAnimator;
     public GameObject tutorialDialog;
-    public TutorialDialogButton tutorialDialogButton;
+    public AnimationObject tutorialDialogButton;
     public GameObject AlbumDialog;
     public GameObject AlbumDialog2;
     public GameObject MotokoOpenDialog;
