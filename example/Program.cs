@@ -113,7 +113,8 @@ public static class Host
         var slider = Singleton<Heart>.Instance.heartSlider;
         var screens = new[] { "logo", "title", "select", "Ingame", "result", "ending", "album" }.Where(s => Find("game/scene/" + s).activeSelf);
         Console.WriteLine("state: " + Singleton<StateController>.Instance.GetState() + "  screens: " + string.Join(",", screens));
-        Console.WriteLine("heart: " + slider.value.ToString("0.0", CultureInfo.InvariantCulture) + "/" + slider.maxValue + "  combo: " + game.combo + "  touches: " + game.touchCount + "  rank: " + game.GetRank());
+        var heart = (float)typeof(Heart).GetField("heart", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Singleton<Heart>.Instance);
+        Console.WriteLine("heart: " + heart.ToString("0.0", CultureInfo.InvariantCulture) + " (slider " + slider.value.ToString("0.0", CultureInfo.InvariantCulture) + "/" + slider.maxValue + ")  combo: " + game.combo + "  touches: " + game.touchCount + "  rank: " + game.GetRank());
         Console.WriteLine("chat: " + string.Concat(Singleton<EventChat>.Instance.chatText.Select(t => t.text)));
         Console.WriteLine("ending: " + game.endingText.TextBox.text);
         Console.WriteLine("ads: banner " + game.nendAdBanner.IsShown + ", icons " + game.nendAdIconLeft.IsShown + "/" + game.nendAdIconRight.IsShown + "/" + game.nendAdIconResult.IsShown

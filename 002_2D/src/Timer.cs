@@ -29,9 +29,10 @@ public class Timer : MonoBehaviour {
     void Update () {
         if (isStart) {
             sec -= Time.deltaTime;
-            // Ends the round once the last minute has less than one whole second left.
+            // Ends the round, once, when the last minute has less than one whole second left.
             if (min == 0 && (int)sec == 0) {
                 Singleton<GameController>.Instance.GameOver();
+                isStart = false;
             }
             // Borrows from the minute, so sec -0.2 becomes min - 1 and sec 59.8.
             if (sec < 0) {
