@@ -212,7 +212,7 @@ public class ComponentTests
     public void ReviewMode_KeepsTheAnswerNoAndShowsWallAndNewsOnlyWhenReachable()
     {
         Engine.Clear();
-        PlayerPrefs.FilePath = Path.GetTempFileName();
+        PlayerPrefs.FilePath = GameTest.FreshPrefs();
         var camera = new GameObject("Main Camera");
         camera.AddComponent<adcropsMaincamera>();
         var app = camera.AddComponent<ChkAppListViewScript>();

@@ -10,11 +10,19 @@ public abstract class GameTest
 {
     protected GameTest()
     {
-        PlayerPrefs.FilePath = Path.GetTempFileName();
+        PlayerPrefs.FilePath = FreshPrefs();
         Application.isQuitting = false;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         Host.Start();
         Do("wait 0.2");
+    }
+
+    /// <summary>One prefs file for the tests, emptied for each.</summary>
+    public static string FreshPrefs()
+    {
+        var path = Path.Combine(Path.GetTempPath(), "game-tests-prefs.txt");
+        File.Delete(path);
+        return path;
     }
 
     protected static void Do(params string[] lines)
