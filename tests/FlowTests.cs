@@ -104,6 +104,13 @@ public class FlowTests : GameTest
     {
         StartRound(0);
         Assert.True(Game.isStarted);
+        Image up = null;
+        for (int i = 0; i < 100 && up == null; i++) {
+            Do("wait 0.05");
+            up = new[] { Game.leftImage, Game.rightImage }.FirstOrDefault(image => image.sprite != Data.normalCharacter);
+        }
+        var side = Find("scene/Ingame/character/" + (up == Game.leftImage ? "left" : "right") + "/Button").GetComponent<CharacterTouch>();
+        Assert.Same(side.isSuccess ? Data.odorokiCharacter : Data.failedOdorokiCharacter, up.sprite);
         float drained = Heart;
         Do("wait 1");
         Assert.True(Heart < drained);
