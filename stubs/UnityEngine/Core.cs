@@ -152,7 +152,6 @@ namespace UnityEngine
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-        public override string ToString() { return "(" + x + ", " + y + ")"; }
     }
 
     public struct Vector3
@@ -160,7 +159,6 @@ namespace UnityEngine
         public float x, y, z;
         public Vector3(float x, float y, float z = 0) { this.x = x; this.y = y; this.z = z; }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-        public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
@@ -221,7 +219,6 @@ namespace UnityEngine
             inFrame = true;
             Time.deltaTime = Time.fixedDeltaTime = deltaTime;
             Time.time += deltaTime;
-            Time.frameCount++;
             var behaviours = All<MonoBehaviour>().ToList();
             foreach (var b in behaviours) {
                 if (b.isActiveAndEnabled && !b.started && !b.destroyed) { b.started = true; Call(b, "Start", null); }

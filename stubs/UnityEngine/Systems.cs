@@ -10,10 +10,9 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime, fixedDeltaTime, time;
-        public static int frameCount;
     }
 
-    public enum KeyCode { None, Space, LeftArrow, RightArrow, UpArrow, DownArrow, LeftControl, Escape, Return }
+    public enum KeyCode { None, Space, LeftArrow, RightArrow, LeftControl, Escape }
 
     /// <summary>The state the host set for this frame (see Engine.Mouse and Engine.KeyDown).</summary>
     public static class Input
@@ -114,7 +113,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Loads from a Resources folder (Root): .txt as TextAsset, .png as Sprite, .wav as AudioClip; the same asset each time.</summary>
+    /// <summary>Loads from a Resources folder (Root): .txt as TextAsset, .png as Sprite; the same asset each time.</summary>
     public static class Resources
     {
         public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -124,13 +123,12 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object
         {
-            foreach (var ext in new[] { ".txt", ".png", ".wav" }) {
+            foreach (var ext in new[] { ".txt", ".png" }) {
                 var file = Path.Combine(Root, path + ext);
                 if (!File.Exists(file)) continue;
                 if (!loaded.TryGetValue(file, out var asset)) {
                     var name = Path.GetFileName(path);
-                    asset = ext == ".txt" ? new TextAsset { name = name, text = File.ReadAllText(file) }
-                        : ext == ".png" ? new Sprite(name) : (Object)new AudioClip(name, 1f);
+                    asset = ext == ".txt" ? new TextAsset { name = name, text = File.ReadAllText(file) } : new Sprite(name);
                     loaded[file] = asset;
                 }
                 if (asset is T t) return t;
