@@ -40,15 +40,6 @@ public class TimerTests : GameTest
 
 public class ComponentTests
 {
-    private static string Output(Action action)
-    {
-        var old = Console.Out;
-        var writer = new StringWriter();
-        Console.SetOut(writer);
-        try { action(); } finally { Console.SetOut(old); }
-        return writer.ToString();
-    }
-
     [Fact]
     public void ShowFPS_ShowsFramesOfEachSecondAndTheScreen()
     {
@@ -70,7 +61,7 @@ public class ComponentTests
         var rand = new GameObject("rand").AddComponent<RandInspect>();
         rand.loopValue = 300;
         rand.randRange = 3;
-        var counts = Output(() => Engine.RunFrame(0.1f))
+        var counts = GameTest.Captured(() => Engine.RunFrame(0.1f))
             .Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).Select(int.Parse).ToArray();
         Assert.Equal((3, 300), (counts.Length, counts.Sum()));
         Assert.DoesNotContain(0, counts);
@@ -220,10 +211,10 @@ public class ComponentTests
         Assert.Equal(0, PlayerPrefs.GetInt("isShowPendingMode", -1));
 
         Action show = () => { app.ShowWall(); app.ShowNews(); };
-        Assert.Matches("showWall(.|\n)*showNews", Output(show));
+        Assert.Matches("showWall(.|\n)*showNews", GameTest.Captured(show));
         Application.internetReachability = NetworkReachability.NotReachable;
         try {
-            Assert.Equal("", Output(show));
+            Assert.Equal("", GameTest.Captured(show));
         } finally {
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         }

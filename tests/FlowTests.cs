@@ -18,15 +18,6 @@ public class FlowTests : GameTest
     private static string Chat { get { return string.Concat(Singleton<EventChat>.Instance.chatText.Select(t => t.text)); } }
     private static Sprite SpriteAt(string path) { return Find(path).GetComponent<Image>().sprite; }
 
-    private static string Captured(Action action)
-    {
-        var output = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(output);
-        try { action(); } finally { Console.SetOut(console); }
-        return output.ToString();
-    }
-
     /// <summary>A round of stage 0 won with one successful touch, up to the result screen.</summary>
     private static void WinRound()
     {

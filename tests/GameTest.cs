@@ -25,6 +25,16 @@ public abstract class GameTest
         return path;
     }
 
+    /// <summary>What the action prints.</summary>
+    public static string Captured(System.Action action)
+    {
+        var output = new StringWriter();
+        var console = System.Console.Out;
+        System.Console.SetOut(output);
+        try { action(); } finally { System.Console.SetOut(console); }
+        return output.ToString();
+    }
+
     protected static void Do(params string[] lines)
     {
         foreach (var line in lines) Host.Do(line);
