@@ -30,10 +30,12 @@ public class DataFileTests : GameTest
     [Fact]
     public void EveryEndingLoadsPagesAndItsPicture()
     {
+        ToSelect();
         var ending = Game.endingText;
         for (int e = 0; e < 3; e++) {
             ending.backImage.sprite = null;
-            ending.LoadEndingData(e);
+            Game.SetGameType((Data.GameType)e);
+            Game.showEnding();
             Assert.True(ending.text.Count >= 2, "ending " + e);
             Assert.NotNull(ending.backImage.sprite);
         }

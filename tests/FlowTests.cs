@@ -18,10 +18,10 @@ public class FlowTests : GameTest
     private static string Chat { get { return string.Concat(Singleton<EventChat>.Instance.chatText.Select(t => t.text)); } }
     private static Sprite SpriteAt(string path) { return Find(path).GetComponent<Image>().sprite; }
 
-    /// <summary>A round of stage 0 won with one successful touch, up to the result screen.</summary>
-    private static void WinRound()
+    /// <summary>A round of the stage won with one successful touch, up to the result screen.</summary>
+    private static void WinRound(int stage = 0)
     {
-        StartRound(0);
+        StartRound(stage);
         Singleton<Heart>.Instance.SetHeart(99);
         Touch(true, false);
         Do("click", "wait 3");
@@ -253,7 +253,7 @@ public class FlowTests : GameTest
     public void ResultGaugeRollsOverALevelAndUnlocksTheNextCharacter()
     {
         Data.SaveFriendlyValue(0, 25);
-        string hits = Captured(WinRound);
+        string hits = Captured(() => WinRound());
         Assert.Contains("kanbara Private", hits);
         Do("wait 2");
         var gauge = Game.resultGauge;
@@ -276,6 +276,16 @@ public class FlowTests : GameTest
         Do("key Escape");
         Assert.Equal(StateController.GameState.Select, State);
         Assert.False(Find("scene/openCharacterDialog").activeSelf || Find("scene/select/motoko").activeSelf);
+    }
+
+    [Fact]
+    public void KurususResultGaugeFillsByItselfOnTheRoundThatReachesTheTopLevel()
+    {
+        Data.SaveFriendlyValue(2, 110);
+        WinRound(2);
+        Assert.Equal(3, Data.friendlyLevel[2]);
+        Do("wait 2");
+        Assert.Equal(50, Game.resultGauge.slider.value);
     }
 
     [Fact]
@@ -309,6 +319,8 @@ public class FlowTests : GameTest
         Do("key Escape");
         Assert.Equal(StateController.GameState.Select, State);
         Assert.False(Find("scene/openMotokoDialog").activeSelf);
+        Do("key Escape", "wait 1.5", "call game/scene/title/start CheckEndLogo.ChangeNextScene", "wait 1.5");
+        Assert.True(Game.newIcon[10].activeSelf);
     }
 
     [Fact]
@@ -339,16 +351,20 @@ public class FlowTests : GameTest
     }
 
     [Fact]
-    public void EndingCapsTheAffectionAndTypesItsPages()
+    public void EndingOfThePlayedCharacterCapsTheAffectionAndTypesItsPages()
     {
-        Data.SaveFriendlyValue(0, 500);
-        ToSelect();
-        Do("call game/scene/ending EndingText.LoadEndingData 0", "call game/scene/result/ending CheckEndLogo.ChangeNextScene", "wait 1.5");
+        Data.SaveFriendlyValue(1, 500);
+        Data.saveShowAlbum(1, true);
+        Data.saveIsShowAlbumAnim();
+        WinRound(1);
+        Assert.True(Game.resultEnding.activeSelf);
+        Do("call game/scene/result/ending CheckEndLogo.ChangeNextScene", "wait 1.5");
         Assert.Equal(StateController.GameState.Ending, State);
-        Assert.Equal(120, Data.friendly[0]);
+        Assert.Equal(120, Data.friendly[1]);
         Assert.Equal("bgm4", Bgm);
         Assert.False(Game.nendAdBanner.IsShown);
-        Assert.Equal("ending1", Game.endingText.backImage.sprite.name);
+        Assert.Equal("ending2", Game.endingText.backImage.sprite.name);
+        Assert.StartsWith("夕焼けのグラウンド。", Game.endingText.text[0].ToString());
         Assert.False(Game.endingText.CheckEndText());
         Do("wait 1.5");
         var text = Game.endingText.TextBox.text;
@@ -362,6 +378,8 @@ public class FlowTests : GameTest
         Do("wait 5");
         Assert.True(Game.endingText.CheckEndPage());
         Assert.Equal(Game.endingText.text[2], Game.endingText.TextBox.text);
+        Do("call game/scene/ending/back CheckEndLogo.ChangeNextScene", "wait 1.5");
+        Assert.Equal(StateController.GameState.Select, State);
     }
 
     [Fact]

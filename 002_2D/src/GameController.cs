@@ -665,7 +665,7 @@ public class GameController : Singleton<GameController> {
 						motokoKey.SetActive(false);
 						// New-icon slot 10 belongs to this unlock, slot 9 to the album, and slots
 						// 3-8 to character cards.
-						data.newData[10] = true;
+						data.saveNew(10, true);
 						SetNewIcon ();
 						Singleton<SoundPlayer>.Instance.PlaySE(7);
 						isopen = false;
@@ -1475,6 +1475,9 @@ public class GameController : Singleton<GameController> {
 				isUpGauge = false;
 				break;
 			}
+			if(data.friendlyLevel[2] <= 2 && !isLoadedInterstitial) {
+				resultGauge.SetAnimation(true);
+			}
 			data.SaveFriendly(2, data.friendlyPoint[(int)GetRank()]);
 			data.SetFriendly();
 
@@ -1494,9 +1497,6 @@ public class GameController : Singleton<GameController> {
 				} else {
 					openCharacterFlag = -1;
 				}
-			}
-			if(data.friendlyLevel[2] <= 2 && !isLoadedInterstitial) {
-				resultGauge.SetAnimation(true);
 			}
 			PlayerPrefs.SetInt("oldKuruLevel", data.friendlyLevel[2]);
 			if(data.showAlbumData[2]) {
@@ -1574,6 +1574,7 @@ public class GameController : Singleton<GameController> {
 			friendlysNumber 		= 2;
 			break;
 		}
+		endingText.LoadEndingData(friendlysNumber);
 		//フレンドリーゲージの設定
 		//保存も行う
 		if(data.friendlyLevel[friendlysNumber] > 2 && friendlysNumber != -1) {
