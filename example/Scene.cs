@@ -238,6 +238,7 @@ public static class Scene
         N("scene/Ingame/gameover");
         N("scene/Ingame/clear");
         SceneButton("scene/Ingame/gameoverEffect", SceneController.GameScene.Select);
+        C<Animator>("scene/Ingame").runtimeAnimatorController.Shows("gameover", N("scene/Ingame/gameover"), N("scene/Ingame/gameoverEffect"));
         Anim("scene/Ingame/gameoverMotoko", new RuntimeAnimatorController("TimeOver").Then("TimeOver", "OverEnd", 1.5f));
         game.timeoverCharacter = C<Image>("scene/Ingame/gameoverMotoko/character");
         game.timeoverBackGround = C<Image>("scene/Ingame/gameoverMotoko/back");

@@ -190,6 +190,9 @@ public class FlowTests : GameTest
         Assert.True(Playing("gameover", "scene/Ingame"));
         Assert.Null(Bgm);
         Assert.Equal(StateController.GameState.Ingame, State);
+        Assert.True(Find("scene/Ingame/gameover").activeSelf && Find("scene/Ingame/gameoverEffect").activeSelf);
+        Do("call game/scene/Ingame/gameoverEffect CheckEndLogo.ChangeNextScene", "wait 1.5");
+        Assert.Equal(StateController.GameState.Select, State);
     }
 
     [Fact]

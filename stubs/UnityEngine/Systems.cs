@@ -182,6 +182,7 @@ namespace UnityEngine
         public string defaultState;
         internal readonly Dictionary<string, KeyValuePair<string, float>> transitions = new Dictionary<string, KeyValuePair<string, float>>();
         internal readonly HashSet<string> hiding = new HashSet<string>();
+        internal readonly Dictionary<string, GameObject[]> showing = new Dictionary<string, GameObject[]>();
 
         public RuntimeAnimatorController(string defaultState) { this.defaultState = defaultState; }
 
@@ -196,6 +197,13 @@ namespace UnityEngine
         public RuntimeAnimatorController Hides(string state)
         {
             hiding.Add(state);
+            return this;
+        }
+
+        /// <summary>Entering the state, by a transition or by Play, shows the objects, as a clip that keys their active flags.</summary>
+        public RuntimeAnimatorController Shows(string state, params GameObject[] objects)
+        {
+            showing[state] = objects;
             return this;
         }
     }
@@ -224,6 +232,7 @@ namespace UnityEngine
         {
             state = stateName;
             stateTime = 0;
+            Show();
         }
 
         /// <summary>An animator that is not active plays no state.</summary>
@@ -251,6 +260,14 @@ namespace UnityEngine
                 state = next.Key;
                 stateTime = 0;
                 if (controller.hiding.Contains(state)) gameObject.SetActive(false);
+                Show();
+            }
+        }
+
+        private void Show()
+        {
+            if (controller != null && controller.showing.TryGetValue(state, out var objects)) {
+                foreach (var o in objects) o.SetActive(true);
             }
         }
     }
