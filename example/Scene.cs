@@ -121,6 +121,7 @@ public static class Scene
         foreach (var name in new[] { "wall", "news" }) {
             var button = new GameObject(name);
             button.AddComponent<Button>();
+            button.SetActive(false);
             button.transform.SetParent(adScreen.transform);
         }
         var adIcon = new GameObject("adIcon").AddComponent<Image>();

@@ -38,6 +38,23 @@ public class TimerTests : GameTest
     }
 }
 
+/// <summary>The review-mode answer arrives after the scene's objects start, so it runs in the whole scene.</summary>
+public class ReviewModeTests : GameTest
+{
+    [Fact]
+    public void ReviewMode_KeepsTheAnswerNoAndShowsWallAndNewsOnlyWhenReachable()
+    {
+        Assert.Equal(0, PlayerPrefs.GetInt("isShowPendingMode", -1));
+        Assert.False(Game.adScreen.transform.Find("wall").gameObject.activeSelf || Game.adScreen.transform.Find("news").gameObject.activeSelf);
+
+        var app = Host.Find("Main Camera").GetComponent<ChkAppListViewScript>();
+        Action show = () => { app.ShowWall(); app.ShowNews(); };
+        Assert.Matches("showWall(.|\n)*showNews", Captured(show));
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Assert.Equal("", Captured(show));
+    }
+}
+
 public class ComponentTests
 {
     [Fact]
@@ -197,26 +214,5 @@ public class ComponentTests
         Assert.DoesNotContain(se, s => s.clip == sound.SE[1]);
         sound.StopSE();
         Assert.All(se, s => Assert.False(s.isPlaying || s.clip != null));
-    }
-
-    [Fact]
-    public void ReviewMode_KeepsTheAnswerNoAndShowsWallAndNewsOnlyWhenReachable()
-    {
-        Engine.Clear();
-        PlayerPrefs.FilePath = GameTest.FreshPrefs();
-        var camera = new GameObject("Main Camera");
-        camera.AddComponent<adcropsMaincamera>();
-        var app = camera.AddComponent<ChkAppListViewScript>();
-        Engine.RunFrame(0.1f);
-        Assert.Equal(0, PlayerPrefs.GetInt("isShowPendingMode", -1));
-
-        Action show = () => { app.ShowWall(); app.ShowNews(); };
-        Assert.Matches("showWall(.|\n)*showNews", GameTest.Captured(show));
-        Application.internetReachability = NetworkReachability.NotReachable;
-        try {
-            Assert.Equal("", GameTest.Captured(show));
-        } finally {
-            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        }
     }
 }
