@@ -39,6 +39,15 @@ public class DataFileTests : GameTest
             Assert.True(ending.text.Count >= 2, "ending " + e);
             Assert.NotNull(ending.backImage.sprite);
         }
+
+        var root = Directory.CreateTempSubdirectory().FullName;
+        Directory.CreateDirectory(Path.Combine(root, "Ending"));
+        File.WriteAllText(Path.Combine(root, "Ending", "x.txt"), "p1\r\nl2\r\n\r\np2\r\n");
+        Data.endingTextFileName[0] = "x";
+        var old = Resources.Root;
+        Resources.Root = root;
+        try { ending.LoadEndingData(0); } finally { Resources.Root = old; }
+        Assert.Equal(new[] { "p1\nl2", "p2" }, ending.text.Cast<string>());
     }
 
     [Fact]
@@ -62,8 +71,8 @@ public class DataFileTests : GameTest
     {
         var root = Directory.CreateTempSubdirectory().FullName;
         Directory.CreateDirectory(Path.Combine(root, "CharacterData"));
-        File.WriteAllText(Path.Combine(root, "CharacterData", "x.txt"), string.Join("\n",
-            "// a comment", "$_初期ハート=7", "$_最大ハート= 70", "$_Sランク=3", "$_B親密度=11", "",
+        File.WriteAllText(Path.Combine(root, "CharacterData", "x.txt"), string.Join("\r\n",
+            "// a comment", "$_初期ハート=7", "$_最大ハート= 70", "$_Sランク=3", "$_Aランク=5", "$_B親密度=11", "",
             "[@成功テキスト]", "s1", "s// skipped", "s2", "[END]", "stray",
             "[@失敗テキスト]", "f1", "[END]",
             "[@クリアテキスト]", "[S]cS", "[D]cD", "[END]",
@@ -77,8 +86,11 @@ public class DataFileTests : GameTest
         var c = Data.characterData;
         Assert.Equal(new[] { "s1", "s2" }, c.chatData.success.Cast<string>());
         Assert.Equal(new[] { "f1" }, c.chatData.failed.Cast<string>());
-        Assert.Equal(new[] { "cS", null, null, null, "cD" }, c.chatData.clear);
+        Assert.Equal(new[] { "cS", "データなし", "データなし", "データなし", "cD" }, c.chatData.clear);
         Assert.Equal(new[] { "g1" }, c.chatData.gameover.Cast<string>());
         Assert.Equal((7, 70, 3, 11), (c.firstHeart, c.maxHeart, c.sRankCount, Data.friendlyPoint[2]));
+        Game.touchCount = 4;
+        Game.SetRank();
+        chat.setText(Data.EventType.clear);
     }
 }

@@ -64,6 +64,11 @@ public class FlowTests : GameTest
         Assert.True(Game.newIcon[4].activeSelf && !Game.newIcon[3].activeSelf);
         Assert.True(Find("scene/tutorial").activeSelf);
         Assert.Equal("name0", SpriteAt("scene/tutorial/name").name);
+
+        var keys = Find("scene/select/charapanel/key").GetComponent<OpenCharacter>();
+        keys.isAllCondition = true;
+        keys.OpenKeyObject();
+        Assert.True(!Find("scene/select/charapanel/key/key0").activeSelf && Find("scene/select/charapanel/key/key1").activeSelf);
     }
 
     [Fact]
@@ -289,6 +294,7 @@ public class FlowTests : GameTest
         Assert.Equal(3, Data.friendlyLevel[2]);
         Do("wait 2");
         Assert.Equal(50, Game.resultGauge.slider.value);
+        Assert.True(Game.resultGauge.CheckEndAnim());
     }
 
     [Fact]
@@ -303,9 +309,10 @@ public class FlowTests : GameTest
         Assert.True(Game.nendAdIconResult.IsShown && !Game.nendAdIconLeft.IsShown);
         Assert.False(Game.resultGauge.isStartAnim);
         Game.OnClickInterstitialAd(null, new NendAdInterstitialClickEventArgs((NendAdInterstitialClickType)1));
-        Assert.True(Game.resultGauge.isStartAnim);
+        Assert.True(Game.resultGauge.isStartAnim && !Game.resultGauge.CheckEndAnim());
         Do("wait 2");
         Assert.InRange(Game.resultGauge.slider.value, 19.5f, 21f);
+        Assert.True(Game.resultGauge.CheckEndAnim());
     }
 
     [Fact]

@@ -124,13 +124,12 @@ public class EndingText : MonoBehaviour {
 
             for (int i = 0; i < lines.Length; ++i)
             {
-                // Trim result is discarded, so lines keep any trailing '\r'.
-                lines[i].Trim();
+                lines[i] = lines[i].Trim();
             }
             
             // Starts at -1 so the first block header increments it to page 0.
             page = -1;
-            bool isFuse = false;
+            bool isFuse = true;
 
 
             for (int i = 0, n = lines.Length; i < n; ++i)
@@ -141,8 +140,8 @@ public class EndingText : MonoBehaviour {
 
                     if (lines[i].Length != 0)
                     {
-                        // A new page starts only after an empty line followed by a non-empty one;
-                        // other lines join the current page with a newline.
+                        // A new page starts at the first line and after an empty line followed by a
+                        // non-empty one; other lines join the current page with a newline.
                         if(isFuse)
                         {
                             page++;

@@ -76,6 +76,12 @@ public class EventChat : Singleton<EventChat>
             Singleton<GameController>.Instance.isShake = true;
         }
 
+        // A line longer than the cells is cut to fit them.
+        if (drawText.Length > chatText.Length)
+        {
+            drawText = drawText.Substring(0, chatText.Length);
+        }
+
         //x軸をずらす
         if (drawText.Length % 2 == 0)
         {
@@ -129,8 +135,8 @@ public class EventChat : Singleton<EventChat>
 
                 for (int i = 0; i < showCount; i++)
                 {
-                    // Line of length L fills cells 7 - L/2 onward; a 16-character line uses cells
-                    // -1..14, so lines over 15 characters can fall outside 15 cells.
+                    // Line of length L fills cells 7 - L/2 onward; a 15-character line uses cells
+                    // 0..14.
                     chatText[i + 7 - drawText.Length / 2].text = drawText.Substring(i, 1);                    
                 }
 
@@ -176,20 +182,22 @@ public class EventChat : Singleton<EventChat>
     }
 
     /// <summary>
-    /// Each list starts with a placeholder that is removed when its section header is found, so a
-    /// file lacking a section still yields one line.
+    /// Each list starts with a placeholder that is removed when its section's first line is added, so
+    /// a file lacking a section, or with an empty one, still yields one line.
     /// </summary>
     public void LoadCharacterData(int num)
     {
         Singleton<Data>.Instance.characterData.chatData.success = new ArrayList();
         Singleton<Data>.Instance.characterData.chatData.failed = new ArrayList();
-        // clear is indexed by Data.RankData; ranks without a line in the file stay null,
-        // except index 0.
+        // clear is indexed by Data.RankData; ranks without a line in the file keep the placeholder.
         Singleton<Data>.Instance.characterData.chatData.clear = new string[5];
         Singleton<Data>.Instance.characterData.chatData.gameover = new ArrayList();
         Singleton<Data>.Instance.characterData.chatData.success.Add("データなし");
         Singleton<Data>.Instance.characterData.chatData.failed.Add("データなし");
-        Singleton<Data>.Instance.characterData.chatData.clear[0] = "データなし";
+        for (int i = 0; i < 5; i++)
+        {
+            Singleton<Data>.Instance.characterData.chatData.clear[i] = "データなし";
+        }
         Singleton<Data>.Instance.characterData.chatData.gameover.Add("データなし");
 
         Data.EventType textNum = Data.EventType.none;
@@ -198,7 +206,7 @@ public class EventChat : Singleton<EventChat>
 
         {
 
-            string[] lines = textData.text.Split('\n');
+            string[] lines = textData.text.Split('\r', '\n');
 
             for (int i = 0; i < lines.Length; i++)
             {
@@ -215,10 +223,12 @@ public class EventChat : Singleton<EventChat>
                     {
                         case Data.EventType.success:
                             CheckLength(lines[i] , num);
+                            Singleton<Data>.Instance.characterData.chatData.success.Remove("データなし");
                             Singleton<Data>.Instance.characterData.chatData.success.Add(lines[i]);
                             break;
                         case Data.EventType.failed:
                             CheckLength(lines[i], num);
+                            Singleton<Data>.Instance.characterData.chatData.failed.Remove("データなし");
                             Singleton<Data>.Instance.characterData.chatData.failed.Add(lines[i]);
                             break;
                         case Data.EventType.clear:
@@ -256,20 +266,17 @@ public class EventChat : Singleton<EventChat>
                             break;
                         case Data.EventType.gameover:
                             CheckLength(lines[i], num);
+                            Singleton<Data>.Instance.characterData.chatData.gameover.Remove("データなし");
                             Singleton<Data>.Instance.characterData.chatData.gameover.Add(lines[i]);
                             break;
                         case Data.EventType.none:
                             if (lines[i].Contains("[@成功テキスト]"))
                             {
                                 textNum = Data.EventType.success;
-                                // A repeated header removes a real line, since the placeholder is
-                                // gone after the first.
-                                Singleton<Data>.Instance.characterData.chatData.success.RemoveAt(0);
                             }
                             if (lines[i].Contains("[@失敗テキスト]"))
                             {
                                 textNum = Data.EventType.failed;
-                                Singleton<Data>.Instance.characterData.chatData.failed.RemoveAt(0);
                             }
                             if (lines[i].Contains("[@クリアテキスト]"))
                             {
@@ -278,16 +285,14 @@ public class EventChat : Singleton<EventChat>
                             if (lines[i].Contains("[@ゲームオーバーテキスト]"))
                             {
                                 textNum = Data.EventType.gameover;
-                                Singleton<Data>.Instance.characterData.chatData.gameover.RemoveAt(0);
                             }
                             // Tuning lines are key=value; the key text picks the field and the
                             // value must parse as an int or int.Parse throws.
                             if (lines[i].Contains("$"))
                             {
-                                // Replace returns a new string that is discarded, so spaces remain
-                                // and rely on int.Parse accepting surrounding whitespace.
-                                lines[i].Replace(" ", string.Empty);
-                                lines[i].Replace("　 ", string.Empty);
+                                // Half- and full-width spaces are removed before the value is parsed.
+                                lines[i] = lines[i].Replace(" ", string.Empty);
+                                lines[i] = lines[i].Replace("　", string.Empty);
 
 
                                 string[] valueTitle = lines[i].Split('=');

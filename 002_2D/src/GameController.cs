@@ -1033,8 +1033,7 @@ public class GameController : Singleton<GameController> {
 	//フェード演出 trueで黒フェード、falseで白フェード
 	public void ChangeScreen(SceneController.GameScene nextScene, bool isBlack)
 	{
-		// Requests are ignored while isChangeScreen is true; otherwise the latest nextScene wins
-		// until the fade reaches "out_wait".
+		// Requests are ignored from the first one until its fade reaches "out_wait".
 		if (!isChangeScreen) 
 		{
 			//黒フェードかどうか
@@ -1045,6 +1044,7 @@ public class GameController : Singleton<GameController> {
 				whiteFadeObject.SetActive(true);
 			}
 			isFade = true;
+			isChangeScreen = true;
 			this.nextScene = nextScene;
 		}
 	}

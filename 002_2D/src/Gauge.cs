@@ -53,12 +53,12 @@ public class Gauge : MonoBehaviour {
                     Singleton<SoundPlayer>.Instance.PlaySE(13);
                 } else if (isCountStop && isUp) {
                     isStartAnim = false;
-                    isEndAnim = false;
+                    isEndAnim = true;
                     transform.GetComponent<Animator>().Play("levelUp");
                     Singleton<SoundPlayer>.Instance.PlaySE(13);
                 } else {
                     isStartAnim = false;
-                    isEndAnim = false;
+                    isEndAnim = true;
                 }
             }
         }

@@ -40,7 +40,7 @@ public class OpenCharacter : MonoBehaviour {
             // This branch reads indices 0..2 directly, so friendlyLevel, openCondition and openKey
             // each need at least three entries.
             for (int i = 0; i < 3; i++) {
-                if (Singleton<Data>.Instance.friendlyLevel[i] <= openCondition[i]) {
+                if (Singleton<Data>.Instance.friendlyLevel[i] >= openCondition[i]) {
                     openKey[i].SetActive (false);
                 }
             }
