@@ -6,6 +6,17 @@ using Xunit;
 /// <summary>Every file the game names loads and holds what a round needs.</summary>
 public class DataFileTests : GameTest
 {
+    /// <summary>Runs the load with Resources reading FOLDER/x.txt, holding the text, from a new folder.</summary>
+    private static void LoadFrom(string folder, string text, System.Action load)
+    {
+        var root = Directory.CreateTempSubdirectory().FullName;
+        Directory.CreateDirectory(Path.Combine(root, folder));
+        File.WriteAllText(Path.Combine(root, folder, "x.txt"), text);
+        var old = Resources.Root;
+        Resources.Root = root;
+        try { load(); } finally { Resources.Root = old; }
+    }
+
     [Fact]
     public void EveryChatFileOfTheSceneGivesAPlayableCharacter()
     {
@@ -40,13 +51,8 @@ public class DataFileTests : GameTest
             Assert.NotNull(ending.backImage.sprite);
         }
 
-        var root = Directory.CreateTempSubdirectory().FullName;
-        Directory.CreateDirectory(Path.Combine(root, "Ending"));
-        File.WriteAllText(Path.Combine(root, "Ending", "x.txt"), "p1\r\nl2\r\n\r\np2\r\n");
         Data.endingTextFileName[0] = "x";
-        var old = Resources.Root;
-        Resources.Root = root;
-        try { ending.LoadEndingData(0); } finally { Resources.Root = old; }
+        LoadFrom("Ending", "p1\r\nl2\r\n\r\np2\r\n", () => ending.LoadEndingData(0));
         Assert.Equal(new[] { "p1\nl2", "p2" }, ending.text.Cast<string>());
     }
 
@@ -69,19 +75,14 @@ public class DataFileTests : GameTest
     [Fact]
     public void LoadCharacterData_SortsSectionsSkipsCommentsAndReadsTuning()
     {
-        var root = Directory.CreateTempSubdirectory().FullName;
-        Directory.CreateDirectory(Path.Combine(root, "CharacterData"));
-        File.WriteAllText(Path.Combine(root, "CharacterData", "x.txt"), string.Join("\r\n",
+        var chat = Singleton<EventChat>.Instance;
+        chat.textFileName = new[] { "x" };
+        LoadFrom("CharacterData", string.Join("\r\n",
             "// a comment", "$_初期ハート=7", "$_最大ハート= 70", "$_Sランク=3", "$_Aランク=5", "$_B親密度=11", "",
             "[@成功テキスト]", "s1", "s// skipped", "s2", "[END]", "stray",
             "[@失敗テキスト]", "f1", "[END]",
             "[@クリアテキスト]", "[S]cS", "[D]cD", "[END]",
-            "[@ゲームオーバーテキスト]", "g1", "[END]"));
-        var chat = Singleton<EventChat>.Instance;
-        chat.textFileName = new[] { "x" };
-        var old = Resources.Root;
-        Resources.Root = root;
-        try { chat.LoadCharacterData(0); } finally { Resources.Root = old; }
+            "[@ゲームオーバーテキスト]", "g1", "[END]"), () => chat.LoadCharacterData(0));
 
         var c = Data.characterData;
         Assert.Equal(new[] { "s1", "s2" }, c.chatData.success.Cast<string>());
