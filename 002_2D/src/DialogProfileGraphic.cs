@@ -51,11 +51,11 @@ public class DialogProfileGraphic : DialogGraphic
                 // one as the gauge size.
                 if (Singleton<Data>.Instance.friendlyLevel[0] <= 2)
                 {
-                    targetGauge.SetSize(0, (float)Singleton<Data>.Instance.friendlyUpPoint[0, Singleton<Data>.Instance.friendlyLevel[0]]);
+                    targetGauge.SetSize(0, Singleton<Data>.Instance.friendlyUpPoint[0, Singleton<Data>.Instance.friendlyLevel[0]]);
                 }
                 else
                 {
-                    targetGauge.SetSize(0, (float)Singleton<Data>.Instance.friendlyUpPoint[0, 2]);
+                    targetGauge.SetSize(0, Singleton<Data>.Instance.friendlyUpPoint[0, 2]);
                 }
 
                 // Gauge shows progress inside the current level: at level 2 with thresholds 10 and
@@ -95,11 +95,11 @@ public class DialogProfileGraphic : DialogGraphic
                 }
                 if (Singleton<Data>.Instance.friendlyLevel[1] <= 2)
                 {
-                    targetGauge.SetSize(0, (float)Singleton<Data>.Instance.friendlyUpPoint[1, Singleton<Data>.Instance.friendlyLevel[1]]);
+                    targetGauge.SetSize(0, Singleton<Data>.Instance.friendlyUpPoint[1, Singleton<Data>.Instance.friendlyLevel[1]]);
                 }              
                 else
                 {
-                    targetGauge.SetSize(0, (float)Singleton<Data>.Instance.friendlyUpPoint[1, 2]);
+                    targetGauge.SetSize(0, Singleton<Data>.Instance.friendlyUpPoint[1, 2]);
                 }
 
                 switch (Singleton<Data>.Instance.friendlyLevel[1])
@@ -136,11 +136,11 @@ public class DialogProfileGraphic : DialogGraphic
                 }
                 if (Singleton<Data>.Instance.friendlyLevel[2] <= 2)
                 {
-                    targetGauge.SetSize(0, (float)Singleton<Data>.Instance.friendlyUpPoint[2, Singleton<Data>.Instance.friendlyLevel[2]]);
+                    targetGauge.SetSize(0, Singleton<Data>.Instance.friendlyUpPoint[2, Singleton<Data>.Instance.friendlyLevel[2]]);
                 }
                 else
                 {
-                    targetGauge.SetSize(0, (float)Singleton<Data>.Instance.friendlyUpPoint[2, 2]);
+                    targetGauge.SetSize(0, Singleton<Data>.Instance.friendlyUpPoint[2, 2]);
                 }
 
                 switch (Singleton<Data>.Instance.friendlyLevel[2])

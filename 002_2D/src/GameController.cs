@@ -359,8 +359,8 @@ public class GameController : Singleton<GameController> {
 								index = combo;
 							}
 							//回避成功時のハート処理
-							heartScript.addHeart(((float)data.successPoint + ((float)data.successPoint * ((float)touchCount * data.touchMagni))) * data.comboBonusMagni[index]);
-							Debug.Log("獲得ポイント : " + ((float)data.successPoint + ((float)data.successPoint * ((float)touchCount * data.touchMagni)) * data.comboBonusMagni[index]));
+							heartScript.addHeart((data.successPoint + (data.successPoint * (touchCount * data.touchMagni))) * data.comboBonusMagni[index]);
+							Debug.Log("獲得ポイント : " + (data.successPoint + (data.successPoint * (touchCount * data.touchMagni)) * data.comboBonusMagni[index]));
 							Debug.Log("コンボボーナス : " + data.comboBonusMagni[index]);
 
 						}
@@ -388,8 +388,8 @@ public class GameController : Singleton<GameController> {
 						}
 						// Loss uses the same shape as the gain but with failedPoint, so later
 						// touches and the combo multiplier both make a failure cost more.
-						heartScript.lostHeart(((float)data.failedPoint + ((float)data.failedPoint * ((float)touchCount * data.touchMagni))) * data.comboBonusMagni[index]);
-						Debug.Log("減少ポイント : " + ((float)data.successPoint + ((float)data.successPoint * ((float)touchCount * data.touchMagni)) * data.comboBonusMagni[index]));
+						heartScript.lostHeart((data.failedPoint + (data.failedPoint * (touchCount * data.touchMagni))) * data.comboBonusMagni[index]);
+						Debug.Log("減少ポイント : " + (data.successPoint + (data.successPoint * (touchCount * data.touchMagni)) * data.comboBonusMagni[index]));
 						Debug.Log("コンボボーナス : " + data.comboBonusMagni[index]);
 					}
 					eventAnim.Play("Donwait");
@@ -478,8 +478,7 @@ public class GameController : Singleton<GameController> {
 						// depends on which side currently counts as success.
 						if(headUpWaitTime > data.characterData.headUpMin) {
 							//左右選択
-							int LorR = 0;
-							LorR = UnityEngine.Random.Range(0, 2);
+							int LorR = UnityEngine.Random.Range(0, 2);
 							if(LorR == 0 ) {
 								if(!rightcharacterScript.isSuccess) {
 									rightImage.sprite = data.failedOdorokiCharacter;
@@ -780,7 +779,7 @@ public class GameController : Singleton<GameController> {
 
 			isEvent = true;
 			setCharacter();
-			eventScreen.gameObject.SetActive (true);
+			eventScreen.SetActive (true);
 			if(tutorialCount == 2) {
 				tutorialDialog.setSprite(tutorialCount);
 				tutorialObject.SetActive(true);
@@ -1686,7 +1685,7 @@ public class GameController : Singleton<GameController> {
 		failedHeartGauge[1]			= transform.FindChild("scene/Ingame/headder/Slider/backgauge/failedGauge").gameObject;
 		failedHeartAnimator			= failedHeart.GetComponent<Animator>();
 		failedHeartGaugeAnimator	= failedHeartGauge[0].GetComponent<Animator>();
-		eventBackgroundTransform	= transform.FindChild("scene/Ingame/event/background").gameObject.GetComponent<RectTransform>();
+		eventBackgroundTransform	= transform.FindChild("scene/Ingame/event/background").GetComponent<RectTransform>();
 		backgroundImage[0]			= transform.FindChild("scene/Ingame/back").GetComponent<Image>();
 		backgroundImage[1]			= transform.FindChild("scene/Ingame/event/background").GetComponent<Image>();
 		pauseScreen					= transform.FindChild("scene/Ingame/pause").gameObject;

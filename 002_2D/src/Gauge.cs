@@ -43,7 +43,6 @@ public class Gauge : MonoBehaviour {
                     slider.value = 0;
                     time = 0;
                     transform.GetComponent<Animator>().Play("levelUp");
-                    time = 0;
                     // The new range must be set before CheckSetValue, because that call measures
                     // against the new maxValue.
                     SetSize(0, nextMaxValue);
@@ -65,12 +64,12 @@ public class Gauge : MonoBehaviour {
     }
 
     public void SetSize (int min, float max) {
-        slider.minValue = (float)min;
-        slider.maxValue = (float)max;
+        slider.minValue = min;
+        slider.maxValue = max;
     }
 
     public void SetValue (int value) {
-        slider.value = (float)value;
+        slider.value = value;
         CheckSetValue (value);
     }
 

@@ -18,7 +18,7 @@ public class Timer : MonoBehaviour {
     /// </summary>
     public void SetTimer (int time) {
         min = 0;
-        sec = (float)time;
+        sec = time;
         while (sec >= 60f) {
             sec -= 60f;
             min += 1;
@@ -36,9 +36,8 @@ public class Timer : MonoBehaviour {
             }
             // Borrows from the minute, so sec -0.2 becomes min - 1 and sec 59.8.
             if (sec < 0) {
-                float tmp = 0 -sec;
                 min -= 1;
-                sec = 60f - tmp;
+                sec += 60f;
             }
             timeText.text = min.ToString("f0") + " : " + Mathf.Floor(sec).ToString("f0");
         }
