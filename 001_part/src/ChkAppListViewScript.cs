@@ -1,38 +1,36 @@
-[global::System.Serializable]
-public class ChkAppListViewScript : global::UnityEngine.MonoBehaviour
+using UnityEngine;
+
+[System.Serializable]
+public class ChkAppListViewScript : MonoBehaviour
 {
-	public ChkAppListViewScript()
-	{
-	}
-	
 	public virtual void Start()
 	{
-		global::UnityEngine.Debug.Log("審査モードチェック");
+		Debug.Log("審査モードチェック");
 		// Each PlayerPrefs write stores the same literal "value", so later readers can only test
 		// whether a key exists, not what it holds.
-		global::UnityEngine.PlayerPrefs.SetString("isPendingMode", "value");
-		global::ChkPendingMode.checkPendingMode();
-		global::UnityEngine.PlayerPrefs.SetString("SplashViewInitialize", "value");
-		global::Binding2.SplashViewInitialize();
-		global::UnityEngine.PlayerPrefs.SetString("SplashView", "value");
-		global::UnityEngine.Debug.Log("審査モードチェック２");
+		PlayerPrefs.SetString("isPendingMode", "value");
+		ChkPendingMode.checkPendingMode();
+		PlayerPrefs.SetString("SplashViewInitialize", "value");
+		Binding2.SplashViewInitialize();
+		PlayerPrefs.SetString("SplashView", "value");
+		Debug.Log("審査モードチェック２");
 	}
 	
 	public virtual void ShowNews()
 	{
 		// Only NotReachable is excluded, so a news screen is requested on both carrier and
 		// local-area connections.
-		if (global::UnityEngine.Application.internetReachability != global::UnityEngine.NetworkReachability.NotReachable) {
-			global::UnityEngine.Debug.Log("showNews");
-			global::Binding3.SplashView();
+		if (Application.internetReachability != NetworkReachability.NotReachable) {
+			Debug.Log("showNews");
+			Binding3.SplashView();
 		}
 	}
 	
 	public virtual void ShowWall()
 	{
-		if (global::UnityEngine.Application.internetReachability != global::UnityEngine.NetworkReachability.NotReachable) {
-			global::UnityEngine.Debug.Log("showWall");
-			global::Binding.ChkAppListView();
+		if (Application.internetReachability != NetworkReachability.NotReachable) {
+			Debug.Log("showWall");
+			Binding.ChkAppListView();
 		}
 	}
 	
@@ -41,16 +39,12 @@ public class ChkAppListViewScript : global::UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void CallbackPendingYES()
 	{
-		global::UnityEngine.Debug.Log("cb審査モードON");
+		Debug.Log("cb審査モードON");
 	}
 	
 	public virtual void CallbackPendingNO()
 	{
-		global::UnityEngine.Debug.Log("cb審査モードOFF");
-	}
-	
-	public virtual void Main()
-	{
+		Debug.Log("cb審査モードOFF");
 	}
 	
 }

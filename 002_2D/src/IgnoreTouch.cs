@@ -4,7 +4,6 @@ using UnityEngine.UI;
 
 public class IgnoreTouch : Button,ICanvasRaycastFilter
 {
-    public IgnoreTouch() : base(){}
     /// <summary>
     /// Returning false makes every raycast miss this element, so touches reach whatever lies
     /// beneath.
