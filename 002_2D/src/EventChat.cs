@@ -345,26 +345,25 @@ public class EventChat : Singleton<EventChat>
                                     Singleton<Data>.Instance.characterData.dRankCount = int.Parse(valueTitle[1]);
                                 }
 
-                                // friendlyPoint indexes 0 to 4 follow ranks S to D.
                                 if (valueTitle[0].Contains("_S親密度"))
                                 {
-                                    Singleton<Data>.Instance.friendlyPoint[0] = int.Parse(valueTitle[1]);
+                                    Singleton<Data>.Instance.friendlyPoint[(int)Data.RankData.S] = int.Parse(valueTitle[1]);
                                 }
                                 if (valueTitle[0].Contains("_A親密度"))
                                 {
-                                    Singleton<Data>.Instance.friendlyPoint[1] = int.Parse(valueTitle[1]);
+                                    Singleton<Data>.Instance.friendlyPoint[(int)Data.RankData.A] = int.Parse(valueTitle[1]);
                                 }
                                 if (valueTitle[0].Contains("_B親密度"))
                                 {
-                                    Singleton<Data>.Instance.friendlyPoint[2] = int.Parse(valueTitle[1]);
+                                    Singleton<Data>.Instance.friendlyPoint[(int)Data.RankData.B] = int.Parse(valueTitle[1]);
                                 }
                                 if (valueTitle[0].Contains("_C親密度"))
                                 {
-                                    Singleton<Data>.Instance.friendlyPoint[3] = int.Parse(valueTitle[1]);
+                                    Singleton<Data>.Instance.friendlyPoint[(int)Data.RankData.C] = int.Parse(valueTitle[1]);
                                 }
                                 if (valueTitle[0].Contains("_D親密度"))
                                 {
-                                    Singleton<Data>.Instance.friendlyPoint[4] = int.Parse(valueTitle[1]);
+                                    Singleton<Data>.Instance.friendlyPoint[(int)Data.RankData.D] = int.Parse(valueTitle[1]);
                                 }
                             }
                             break;

@@ -699,15 +699,15 @@ public class GameController : Singleton<GameController> {
 					SetNewIcon();
 					// The last played gameType (saved in showResult) picks which ending dialog
 					// opens; types in the same remainder-by-3 group share a character.
-					int i = PlayerPrefs.GetInt("gameType", 0);
+					int gameType = PlayerPrefs.GetInt("gameType", 0);
 					Singleton<StateController>.Instance.ChangeState(StateController.GameState.OpenAlbumDialog);
-					if(i == 0 || i == 3 || i== 6) {
+					if(gameType == 0 || gameType == 3 || gameType == 6) {
 						albumDialog1.GetComponent<DialogGraphic>().setSprite(0);
 						googleAnalytics.LogEvent("Gallery", "Unlock", "kanbara Ending", 10);
-					} else if(i == 1 || i == 4 || i == 7) {
+					} else if(gameType == 1 || gameType == 4 || gameType == 7) {
 						albumDialog1.GetComponent<DialogGraphic>().setSprite(1);
 						googleAnalytics.LogEvent("Gallery", "Unlock", "Kawase Ending", 20);
-					} else if(i == 2 || i == 5 || i == 8) {
+					} else if(gameType == 2 || gameType == 5 || gameType == 8) {
 						albumDialog1.GetComponent<DialogGraphic>().setSprite(2);
 						googleAnalytics.LogEvent("Gallery", "Unlock", "Kurusu Ending", 30);
 					}
@@ -940,7 +940,7 @@ public class GameController : Singleton<GameController> {
 
 		// tutorialCount marks the tutorial step: 0 means the tutorial is finished, and steps 1-7
 		// advance across StartGame, setEvent, Update, closeEvent and showResult.
-		if (!data.tutorialData[0]) {
+		if (!data.tutorialData[(int)Data.TutorialType.tutorial]) {
 			tutorialCount = 1;
 		} else 
 		{
@@ -1164,7 +1164,7 @@ public class GameController : Singleton<GameController> {
 		}
 		openCharacter.OpenKeyObject();
 		//チュートリアル用
-		if(!data.tutorialData[0]) {
+		if(!data.tutorialData[(int)Data.TutorialType.tutorial]) {
 			tutorialDialog.setSprite(0);
 			tutorialObject.SetActive(true);
 			Singleton<StateController>.Instance.SetIsTutorial(true);
